@@ -33,6 +33,8 @@ check() { # name, text the answer must hold, curl's arguments
 check "GET, paid, right hash: SUCCESS" "<td>PRN</td><td>R42</td>.*<td>STATUS</td><td>SUCCESS</td>" -G --data-urlencode "encresp=$(encresp Y "$hmackey")" $url
 check "POST, not paid, right hash: FAIL" "<td>STATUS</td><td>FAIL</td>" --data-urlencode "encresp=$(encresp N "$hmackey")" $url
 check "paid, wrong hash: FAIL" "<td>STATUS</td><td>FAIL</td>" -G --data-urlencode "encresp=$(encresp Y wrong-key)" $url
+[ $(curl -sLZG --data-urlencode "encresp=$(encresp Y "$hmackey")" "$url?n=[1-20]" 2>/dev/null | grep -c "<td>SUCCESS<") = 20 ] \
+    && passed=$((passed + 1)) || { failed=$((failed + 1)); echo "FAILED: 20 paid at once: all SUCCESS"; }
 check "no response: Error.aspx" "could not be processed" $url
 check "encresp that does not decrypt: Error.aspx" "could not be processed" -G --data-urlencode "encresp=bm90IGEgY2lwaGVyIHRleHQ=" $url
 

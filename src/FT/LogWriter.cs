@@ -5,6 +5,8 @@ namespace FT
 {
     public class LogWriter
     {
+        private static readonly object objLock = new object();
+
         /// <summary>
         /// Appends a line to App_Data/<category>.log in the site's folder
         /// </summary>
@@ -12,7 +14,7 @@ namespace FT
         {
             string strFolder = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "App_Data");
             Directory.CreateDirectory(strFolder);
-            File.AppendAllText(Path.Combine(strFolder, strCategory + ".log"),
+            lock (objLock) File.AppendAllText(Path.Combine(strFolder, strCategory + ".log"),
                 DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + " | " + strPage + " | " + strMethod + " | " + strMessage + Environment.NewLine);
         }
     }
