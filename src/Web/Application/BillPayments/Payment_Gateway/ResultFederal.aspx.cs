@@ -55,13 +55,13 @@ public class PaymentGateway_ResultFederal : FT.BasePageUI, System.Web.SessionSta
                 NameValueCollection dsCol = new NameValueCollection();
                 if (Request.QueryString["Response"] != null)
                 {
-                    strResponse = Request.QueryString["Response"].ToString();
+                    strResponse = Request.QueryString["Response"];
                     string strKeys = "HostMsgID|BrokerId|ClientId|CustomerAccountNo|MsgType|ActualAmount|Success|ErrorCode|MsgId";
                     string[] strTokens = strResponse.Split('|');
                     string[] strKey = strKeys.Split('|');
                     for (int i = 0; i < strTokens.Length && i < strKey.Length; i++)
                     {
-                        dsCol.Add(strKey[i].ToString(), strTokens[i].ToString());
+                        dsCol.Add(strKey[i], strTokens[i]);
                     }
                 }
                 else if (Request.QueryString != null && Request.QueryString.Count > 0)
